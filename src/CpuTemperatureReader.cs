@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using OpenHardwareMonitor.Hardware;
+
+namespace CPUTemperature
+{
+    internal sealed class CpuTemperatureReader: IDisposable
+    {
+        private readonly Computer _computer;
+
+        public CpuTemperatureReader()
+        {
+            // Only CPU hardware is enumerated.
+            this._computer = new Computer() { CPUEnabled = true };
+            this._computer.Open();
+        }
+
+        public IReadOnlyDictionary<string, float> GetTemperaturesInCelsius()
+        {
+            var result = new Dictionary<string, float>();
+
+            foreach (IHardware hardware in this._computer.Hardware)
+            {
+                // Refreshes this hardware's sensors so the values read below are current.
+                hardware.Update();
+
+                foreach (ISensor sensor in hardware.Sensors)
+                {
+                    if (sensor.SensorType == SensorType.Temperature)
+                    {
+                        // Sensors with no reading are left out, so the result can be empty.
+                        if (sensor.Value.HasValue)
+                        {
+                            // Add throws ArgumentException on a duplicate key, so two sensors with
+                            // the same name, even on different hardware, stop the whole read.
+                            result.Add(sensor.Name, sensor.Value.Value);
+                        }
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        public void Dispose()
+        {
+            // Errors from Close are swallowed so Dispose never throws.
+            try
+            {
+                this._computer.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

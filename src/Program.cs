@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace CPUTemperature
+{
+    class Program{
+        static void Main(string[] args)
+        {
+            IReadOnlyDictionary<string, float> temperatures = new CpuTemperatureReader().GetTemperaturesInCelsius();
+            var N = new List<float>();
+            foreach (KeyValuePair<string, float> temperature in temperatures)
+            {
+                N.Add(temperature.Value);
+            }
+            
+            // Max throws InvalidOperationException when no sensor reported a value, so an empty
+            // list ends the program with an exception.
+            Console.WriteLine(N.Max());
+
+        }
+
+    }
+}
