@@ -31,9 +31,9 @@ namespace CPUTemperature
                         // Sensors with no reading are left out, so the result can be empty.
                         if (sensor.Value.HasValue)
                         {
-                            // Add throws ArgumentException on a duplicate key, so two sensors with
-                            // the same name, even on different hardware, stop the whole read.
-                            result.Add(sensor.Name, sensor.Value.Value);
+                            // Keyed by the sensor's unique identifier, so sensors with the same
+                            // name, even on different hardware, each count.
+                            result.Add(sensor.Identifier.ToString(), sensor.Value.Value);
                         }
                     }
                 }

@@ -7,7 +7,8 @@ namespace CPUTemperature
     class Program{
         static void Main(string[] args)
         {
-            IReadOnlyDictionary<string, float> temperatures = new CpuTemperatureReader().GetTemperaturesInCelsius();
+            using var reader = new CpuTemperatureReader();
+            IReadOnlyDictionary<string, float> temperatures = reader.GetTemperaturesInCelsius();
             var N = new List<float>();
             foreach (KeyValuePair<string, float> temperature in temperatures)
             {
