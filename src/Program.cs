@@ -9,15 +9,15 @@ namespace CPUTemperature
         {
             using var reader = new CpuTemperatureReader();
             IReadOnlyDictionary<string, float> temperatures = reader.GetTemperaturesInCelsius();
-            var N = new List<float>();
+            var values = new List<float>();
             foreach (KeyValuePair<string, float> temperature in temperatures)
             {
-                N.Add(temperature.Value);
+                values.Add(temperature.Value);
             }
             
             // Max throws InvalidOperationException when no sensor reported a value, so an empty
             // list ends the program with an exception.
-            Console.WriteLine(N.Max());
+            Console.WriteLine(values.Max());
 
         }
 
